@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows the projectile's vertical velocity on screen every frame.
+/// </summary>
+public class MuDebug : MonoBehaviour {
+	public GameObject DebugText;
+	public GameObject Porjectile;
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		string t;
+		Vector3 projectileVelocity = Porjectile.GetComponent<Rigidbody>().velocity;
+		t = projectileVelocity.y.ToString();
+		DebugText.GetComponent<UnityEngine.UI.Text>().text = t;
+	}
+}
