@@ -44,13 +44,13 @@ public class HoleSelectUI : MonoBehaviour {
 
 
 
-		// EX holes ignore the previous-hole rule and open by trophy count, e.g. hole 3 needs 18
-		// trophies, though the label shows holenum*2, here 6.
+		// EX holes ignore the previous-hole rule and open by trophy count, e.g. hole 3 needs 6
+		// trophies, as the label shows.
 		if(Application.loadedLevelName == "CourseEX"){
 			transform.FindChild ("ScoreText").gameObject.SetActive(true);
 			transform.FindChild ("NeedText").GetComponent<UnityEngine.UI.Text>().text = "×" + (holenum*2).ToString() ;
 			// trophyCount counts only Course1 and Course2, so at most 108 trophies can be earned.
-			if( holenum*6 <=  ParameterMa.trophyCount){
+			if( holenum*2 <=  ParameterMa.trophyCount){
 				GetComponent<UnityEngine.UI.Button>().interactable = true;
 				transform.FindChild ("NeedText").gameObject.SetActive(false);
 				transform.FindChild ("TrophyNeed").gameObject.SetActive(false);

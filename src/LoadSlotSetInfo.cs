@@ -17,7 +17,7 @@ public class LoadSlotSetInfo : MonoBehaviour {
 	/// Labels a save slot with its time and day, or disables the button when the slot has no file.
 	/// </summary>
 	void SaveSlotSet(int a_num){
-		if (ES2.Exists ("save" + a_num)) {
+		if (ES2.Exists ("Save" + a_num)) {
 			transform.Find("SaveTimeText").GetComponent<UnityEngine.UI.Text>().text = ES2.Load<string>("Save"+a_num+"?tag=savetime");
 			// Element 0 of the int array holds the day number.
 			transform.Find("DayText").GetComponent<UnityEngine.UI.Text>().text = ES2.LoadArray<int>("Save"+a_num+"?tag=int")[0].ToString()+"日目";

@@ -17,7 +17,7 @@ public class SaveSlotSetInfo : MonoBehaviour {
 	}
 	
 	void SaveSlotSet(int a_num){
-		if (ES2.Exists ("save" + a_num)) {
+		if (ES2.Exists ("Save" + a_num)) {
 			transform.Find("SaveTimeText").GetComponent<UnityEngine.UI.Text>().text = ES2.Load<string>("Save"+a_num+"?tag=savetime");
 			transform.Find("DayText").GetComponent<UnityEngine.UI.Text>().text = ES2.LoadArray<int>("Save"+a_num+"?tag=int")[0].ToString()+"日目";
 		}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Cast to int for ParameterMa.cannonType.
+/// </summary>
+public enum CannonType {
+	Howitzer,
+	Bombard,
+	PAK,
+	Mortar
+}
