@@ -47,7 +47,7 @@ namespace UnityEngine {
 		}
 
 		public static void Reset(){
-			foreach(GameObject o in objects.ToList()) Object.Destroy(o);
+			foreach(GameObject o in objects.Where(o => o.transform.parent == null).ToList()) Object.Destroy(o);
 			loads.Clear();
 			coroutines.Clear();
 			running = true;
