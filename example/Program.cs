@@ -26,6 +26,7 @@ public static class Program {
 	static IEnumerable<string> Play(){
 		Application.LoadLevel("Title");
 		yield return "Title";
+		yield return null;
 		Title title = GameObject.Find("Title").GetComponent<Title>();
 		Say("volumes: music " + PersistentAudioSettings.MusicVolume + ", mixer " + PersistentAudioSettings.MixerVolume);
 		title.OptionButton();

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 public class LoadAuidoMasterScene : MonoBehaviour {
 
@@ -11,9 +12,10 @@ public class LoadAuidoMasterScene : MonoBehaviour {
 		}
 	}
 
-	void Start(){
-		// Keeps the audio objects alive across scene loads; this requires the additive load to
-		// have created them by Start.
+	IEnumerator Start(){
+		// Keeps the audio objects alive across scene loads; waits a frame, as the additive load
+		// creates them on the next frame.
+		yield return null;
 		DontDestroyOnLoad( GameObject.Find("MasterAudio") );
 		DontDestroyOnLoad( GameObject.Find("PlaylistController") );
 	}

@@ -24,9 +24,9 @@ public class Title : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Runs once on the first frame rather than in Start, after the AudioMaster scene that is
-		// loaded additively in Awake exists.
-		if(!startBGM){
+		// Runs once rather than in Start, on the first frame that the AudioMaster scene, loaded
+		// additively in Awake, exists.
+		if(!startBGM && GameObject.Find ("PlaylistController") != null){
 			SysJWD.BGMPlay("aomido_eikokusoukou");
 			BGMSlider.GetComponent<UnityEngine.UI.Slider>().value = ParameterMa.optionAr[0];
 			SESlider.GetComponent<UnityEngine.UI.Slider>().value = ParameterMa.optionAr[1];

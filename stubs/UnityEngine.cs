@@ -148,9 +148,10 @@ namespace UnityEngine {
 	public class MonoBehaviour : Behaviour {
 		internal int state;
 
+		// A callback written as IEnumerator (such as Start) runs as a coroutine, as in Unity.
 		internal void Call(string method){
-			GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-				?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null);
+			if(GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+				?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null) is IEnumerator routine) StartCoroutine(routine);
 		}
 
 		public void StartCoroutine(IEnumerator routine){
@@ -329,8 +330,9 @@ namespace UnityEngine {
 			Engine.BuildScene(name);
 		}
 
+		// As in Unity, the added level is there on the next frame, not right after the call.
 		public static void LoadLevelAdditive(string name){
-			Engine.BuildScene(name);
+			Engine.loads.Add(new AsyncOperation { scene = name, progress = 0.5f, additive = true });
 		}
 
 		public static AsyncOperation LoadLevelAsync(string name){
@@ -353,6 +355,7 @@ namespace UnityEngine {
 	/// </summary>
 	public class AsyncOperation {
 		internal string scene;
+		internal bool additive;
 		public float progress;
 		public bool isDone;
 
@@ -360,7 +363,8 @@ namespace UnityEngine {
 			progress += 0.5f;
 			if(progress < 1) return;
 			Engine.loads.Remove(this);
-			Application.LoadLevel(scene);
+			if(additive) Engine.BuildScene(scene);
+			else Application.LoadLevel(scene);
 			isDone = true;
 		}
 	}

@@ -23,9 +23,11 @@ public class GameTests {
 		SysJWD.MainPhase = 0;
 	}
 
+	// Title's audio scene, loaded additively, is there on the second frame.
 	static void Load(string scene){
 		Application.LoadLevel(scene);
 		Engine.Frame(0.1f);
+		if(scene == "Title") Engine.Frame(0);
 	}
 
 	// As the game reaches a scene: through Title, which brings the audio and the save.
