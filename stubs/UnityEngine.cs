@@ -351,7 +351,8 @@ namespace UnityEngine {
 	}
 
 	/// <summary>
-	/// A scene loading in the background: half done after one frame, loaded on the next.
+	/// A scene loading in the background: half done after one frame, loaded on the next. An additive
+	/// load starts half done, so it is there on the next frame.
 	/// </summary>
 	public class AsyncOperation {
 		internal string scene;
