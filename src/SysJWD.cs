@@ -8,7 +8,7 @@ public class SysJWD : MonoBehaviour {
 	/// <summary>
 	/// Appended to every tag except savetime, so only the progress and option arrays are encrypted.
 	/// </summary>
-	public static string encyst = "&encrypt=true&password=YOUR_SAVE_PASSWORD";
+	public static string encryptParams = "&encrypt=true&password=YOUR_SAVE_PASSWORD";
 	/// <summary>
 	/// The save file lives in savedata under the current working directory.
 	/// </summary>
@@ -18,11 +18,10 @@ public class SysJWD : MonoBehaviour {
 		string currentDir = Directory.GetCurrentDirectory();
 		string pathNameToUse = currentDir + "/savedata/save.mudata";
 		if( ES2.Exists(pathNameToUse) ){
-			ParameterMa.courseAr1 = ES2.LoadArray<int>(pathNameToUse + "?tag=course1" + encyst);
-			ParameterMa.courseAr1 = ES2.LoadArray<int>(pathNameToUse + "?tag=course1" + encyst);
-			ParameterMa.courseAr2 = ES2.LoadArray<int>(pathNameToUse + "?tag=course2" + encyst);
-			ParameterMa.courseArEX = ES2.LoadArray<int>(pathNameToUse + "?tag=courseEX" + encyst);
-			ParameterMa.optionAr = ES2.LoadArray<int>(pathNameToUse + "?tag=option" + encyst);
+			ParameterMa.courseAr1 = ES2.LoadArray<int>(pathNameToUse + "?tag=course1" + encryptParams);
+			ParameterMa.courseAr2 = ES2.LoadArray<int>(pathNameToUse + "?tag=course2" + encryptParams);
+			ParameterMa.courseArEX = ES2.LoadArray<int>(pathNameToUse + "?tag=courseEX" + encryptParams);
+			ParameterMa.optionAr = ES2.LoadArray<int>(pathNameToUse + "?tag=option" + encryptParams);
 			saveTime = ES2.Load<string>(pathNameToUse + "?tag=savetime");
 			print("load");
 		} else{
@@ -38,10 +37,10 @@ public class SysJWD : MonoBehaviour {
 		Directory.CreateDirectory("savedata");
 		string currentDir = Directory.GetCurrentDirectory();
 		string pathNameToUse = currentDir + "/savedata/save.mudata";
-		ES2.Save(ParameterMa.courseAr1,pathNameToUse + "?tag=course1" + encyst);
-		ES2.Save(ParameterMa.courseAr2,pathNameToUse + "?tag=course2" + encyst);
-		ES2.Save(ParameterMa.courseArEX,pathNameToUse + "?tag=courseEX" + encyst);
-		ES2.Save(ParameterMa.optionAr,pathNameToUse + "?tag=option" + encyst);
+		ES2.Save(ParameterMa.courseAr1,pathNameToUse + "?tag=course1" + encryptParams);
+		ES2.Save(ParameterMa.courseAr2,pathNameToUse + "?tag=course2" + encryptParams);
+		ES2.Save(ParameterMa.courseArEX,pathNameToUse + "?tag=courseEX" + encryptParams);
+		ES2.Save(ParameterMa.optionAr,pathNameToUse + "?tag=option" + encryptParams);
 		// The save time is stored as plain text so it can be shown without the password.
 		ES2.Save(System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"), pathNameToUse + "?tag=savetime");
 		print("save");
@@ -52,11 +51,11 @@ public class SysJWD : MonoBehaviour {
 	/// restarted on a scene change.
 	/// </summary>
 	public static void BGMPlay(string bgmName){
-		PlaylistController titleBGM = GameObject.Find ("PlaylistController").GetComponent<PlaylistController> ();
-		if (titleBGM.CurrentPlaylistClip == null) {
+		PlaylistController playlist = GameObject.Find ("PlaylistController").GetComponent<PlaylistController> ();
+		if (playlist.CurrentPlaylistClip == null) {
 			MasterAudio.TriggerPlaylistClip (bgmName);
 		} else {
-			if(titleBGM.CurrentPlaylistClip.name != bgmName){
+			if(playlist.CurrentPlaylistClip.name != bgmName){
 				MasterAudio.TriggerPlaylistClip (bgmName);
 			}
 		}
