@@ -14,9 +14,6 @@ public class MuDebug : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		string t;
-		Vector3 projectileVelocity = Porjectile.GetComponent<Rigidbody>().velocity;
-		t = projectileVelocity.y.ToString();
-		DebugText.GetComponent<UnityEngine.UI.Text>().text = t;
+		DebugText.GetComponent<UnityEngine.UI.Text>().text = Porjectile.GetComponent<Rigidbody>().velocity.y.ToString();
 	}
 }

@@ -91,10 +91,9 @@ namespace RenriNia {
 
 		//2016-4-22
 		private void cameraTranslate(Vector3 vec) {
-			Transform myTransform = transform;
 			// Each drag pixel moves half a unit (divided by 10, then multiplied by 5). A 40-pixel
 			// drag gives a 20-unit offset.
-			this.transform.Translate(myTransform.right * vec.x * 5  + myTransform.up * vec.y * 5);
+			this.transform.Translate(transform.right * vec.x * 5  + transform.up * vec.y * 5);
 			// Depth is pinned to -40, and x and y are clamped to the ParameterMa camera bounds.
 			this.transform.position = new Vector3(this.transform.position.x, this.transform.position.y, -40);
 
