@@ -102,9 +102,9 @@ public class HoleSelectUI : MonoBehaviour {
 	/// <summary>
 	/// Updates the loading percentage once per frame until the scene finishes loading.
 	/// </summary>
-	IEnumerator AsyncLoad(string st)
+	IEnumerator AsyncLoad(string sceneName)
 	{
-		async = Application.LoadLevelAsync(st);
+		async = Application.LoadLevelAsync(sceneName);
 		while (!async.isDone) {
 			float progress = Mathf.Floor(async.progress*100);
 			loadingText.text = "Loading " + progress + "%";	//	進行状況を表示
